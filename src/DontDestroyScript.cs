@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DontDestroyScript : MonoBehaviour {
+	
+	void Awake() {
+    	// Keeps this object alive across scene loads.
+    	DontDestroyOnLoad(this.gameObject);
+	}
+}
