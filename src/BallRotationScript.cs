@@ -279,7 +279,7 @@ public class BallRotationScript : MonoBehaviour
 
                     var bigText = GameObject.FindGameObjectWithTag("BallNameBigLabel").GetComponent<Text>();
                     bigText.text = ballName;
-                    if (type != BallSelectionScript.BallType.Normal && type != BallSelectionScript.BallType.ComingSoon)
+                    if (type != BallSelectionScript.BallType.Regular && type != BallSelectionScript.BallType.ComingSoon)
                     {
                         if (isLocked)
                         {
@@ -327,7 +327,7 @@ public class BallRotationScript : MonoBehaviour
                 {
                     nameCanvas.transform.position = new Vector3(0, 914, 0);
                 }
-                else if (type != BallSelectionScript.BallType.Normal && type != BallSelectionScript.BallType.ComingSoon && type != BallSelectionScript.BallType.ImRich)
+                else if (type != BallSelectionScript.BallType.Regular && type != BallSelectionScript.BallType.ComingSoon && type != BallSelectionScript.BallType.ImRich)
                 {
                     nameCanvas.transform.position = new Vector3(0, 611, 0);
                 }

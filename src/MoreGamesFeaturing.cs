@@ -6,17 +6,6 @@ using QUADETRA.QUADETRAUtils;
 using QUADETRA.QUADETRAProductUtils;
 
 
-/// <summary>
-/// Link opens the store page; AppAddress is checked to see if the game is already installed.
-/// </summary>
-[Serializable]
-public struct GameFeature
-{
-    public Sprite GameFeatureSprite;
-    public string Link;
-    public string AppAddress;
-}
-
 
 public class MoreGamesFeaturing : MonoBehaviour {
 
