@@ -159,6 +159,7 @@ public class GameOverScript : MonoBehaviour {
 		PromotionAreaManager.Instance.ShowPromotion();
 
 		removeAdsDialogButton.SetRemoveAdsXButton();
+		GetComponent<ContinueButtonScript> ().ShowContinueButton (score);
 		
 		//call show interstitial ad
 		AdsManager.Instance.ShowInterstitial(POPs.G);

@@ -85,6 +85,7 @@ public class MainMenuScript : MonoBehaviour {
 	}
 
 	void Start(){
+		SBDXPrefsBackup.Restore ();
 		// Restored products go through the same handler the restore button uses, so entitlements
 		// are reapplied on each menu start.
 		QUADETRA.POAIAP.IAP.RestoreIAP (productId => {
