@@ -7,9 +7,8 @@ public class CustomMoreGamesButton : BaseInternetButtonScript
     public string Android_Link;
     public string iOS_Link;
 
-    public override void ButtonClicked()
+    protected override void ButtonClickAction()
     {
-        base.ButtonClicked();
         DoMoreGames();
     }
 

@@ -23,9 +23,8 @@ public class FixedMoreGamesButton : BaseInternetButtonScript
         _fixedMGImage.sprite = AndroidMGBanner;
     }
 
-    public override void ButtonClicked()
+    protected override void ButtonClickAction()
     {
-        base.ButtonClicked();
         DoMoreGames();
     }
 

@@ -43,12 +43,13 @@ public static class SBDXPrefsBackup
 	}
 
 	/// <summary>
-	/// Only an install in its first session (GameLoadScript counts SessionNumber up to 2) takes
-	/// the backup; later sessions have progress of their own.
+	/// Only an install in its first session (GameLoadScript counts SessionNumber up to 2) that has
+	/// no score or diamonds of its own yet takes the backup.
 	/// </summary>
 	public static void Restore ()
 	{
-		if (ExtendedPlayerPrefs.GetInt ("SessionNumber", 0) > 1 || !File.Exists (BackupPath)) {
+		if (ExtendedPlayerPrefs.GetInt ("SessionNumber", 0) > 1 || !File.Exists (BackupPath)
+			|| ExtendedPlayerPrefs.GetInt ("HighScore", 0) > 0 || ExtendedPlayerPrefs.GetInt ("SkrillexRules", 0) > 0) {
 			return;
 		}
 

@@ -198,7 +198,7 @@ namespace UnityEngine
 		{
 			public string trigger, function;
 			public object argument;
-			public float delay;
+			public float delay, degreesPerSecond;
 		}
 
 		class Pending
@@ -215,6 +215,7 @@ namespace UnityEngine
 		[NonSerialized] Dictionary<string, object> parameters = new Dictionary<string, object>();
 		[NonSerialized] Dictionary<string, int> triggerCounts = new Dictionary<string, int>();
 		[NonSerialized] List<Pending> pending = new List<Pending>();
+		[NonSerialized] float spin;
 
 		public static int StringToHash(string name)
 		{
@@ -239,6 +240,12 @@ namespace UnityEngine
 			events.Add(new AnimationEvent { trigger = trigger, function = function, argument = argument, delay = delay });
 		}
 
+		/// <summary>An animation that turns the object about z from that trigger until the Animator is disabled.</summary>
+		public void AddRotation(string trigger, float degreesPerSecond)
+		{
+			events.Add(new AnimationEvent { trigger = trigger, degreesPerSecond = degreesPerSecond });
+		}
+
 		public void OnTrigger(string trigger, Action action, float delay = 0f)
 		{
 			callbacks.Add(new KeyValuePair<AnimationEvent, Action>(new AnimationEvent { trigger = trigger, delay = delay }, action));
@@ -252,7 +259,8 @@ namespace UnityEngine
 			triggerCounts.TryGetValue(name, out count);
 			triggerCounts[name] = count + 1;
 			foreach (AnimationEvent e in events)
-				if (e.trigger == name) pending.Add(new Pending { due = Time.time + e.delay, animationEvent = e });
+				if (e.trigger == name && e.degreesPerSecond != 0) spin = e.degreesPerSecond;
+				else if (e.trigger == name) pending.Add(new Pending { due = Time.time + e.delay, animationEvent = e });
 			foreach (KeyValuePair<AnimationEvent, Action> c in callbacks)
 				if (c.Key.trigger == name) pending.Add(new Pending { due = Time.time + c.Key.delay, action = c.Value });
 		}
@@ -271,8 +279,15 @@ namespace UnityEngine
 		public bool GetBool(string name) { object v; return parameters.TryGetValue(name, out v) && (bool)v; }
 		public int GetInteger(string name) { object v; return parameters.TryGetValue(name, out v) ? (int)v : 0; }
 
+		void OnDisable()
+		{
+			spin = 0;
+			pending.Clear();
+		}
+
 		internal void Tick()
 		{
+			if (spin != 0) transform.Rotate(new Vector3(0, 0, spin * Time.deltaTime));
 			foreach (Pending p in pending.ToArray()) {
 				if (p.due > Time.time + 1e-4f) continue;
 				pending.Remove(p);
