@@ -320,7 +320,7 @@ namespace UnityEngine
 				Array.Sort(files, StringComparer.Ordinal);
 				foreach (string file in files) {
 					byte[] header = new byte[24];
-					using (FileStream s = File.OpenRead(file)) s.Read(header, 0, 24);
+					using (FileStream s = File.OpenRead(file)) s.ReadExactly(header, 0, 24);
 					int width = header[16] << 24 | header[17] << 16 | header[18] << 8 | header[19];
 					int height = header[20] << 24 | header[21] << 16 | header[22] << 8 | header[23];
 					Sprite sprite = Sprite.Create(Path.GetFileNameWithoutExtension(file), width, height);

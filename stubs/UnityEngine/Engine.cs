@@ -446,7 +446,7 @@ namespace UnityEngine
 
 		static bool Serialized(FieldInfo f)
 		{
-			if (f.IsNotSerialized || f.IsInitOnly) return false;
+			if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly) return false;
 			return f.IsPublic || f.IsDefined(typeof(SerializeField), false);
 		}
 
@@ -478,7 +478,7 @@ namespace UnityEngine
 			if (t.IsDefined(typeof(SerializableAttribute), false)) {
 				object copy = t.IsValueType ? Activator.CreateInstance(t) : Activator.CreateInstance(t, true);
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-					if (!f.IsNotSerialized) f.SetValue(copy, CopyValue(f.GetValue(value), map));
+					if (!f.IsDefined(typeof(NonSerializedAttribute), false)) f.SetValue(copy, CopyValue(f.GetValue(value), map));
 				return copy;
 			}
 			return value;
