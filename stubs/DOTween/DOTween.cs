@@ -294,17 +294,15 @@ namespace DG.Tweening
 
 		public static Tweener DOFade(this Image target, float endValue, float duration)
 		{
-			return new Tweener(target, duration, () => {
-				float start = target.color.a;
-				return (t) => {
-					Color color = target.color;
-					color.a = start + (endValue - start) * t;
-					target.color = color;
-				};
-			});
+			return Fade(target, endValue, duration);
 		}
 
 		public static Tweener DOFade(this RawImage target, float endValue, float duration)
+		{
+			return Fade(target, endValue, duration);
+		}
+
+		static Tweener Fade(Graphic target, float endValue, float duration)
 		{
 			return new Tweener(target, duration, () => {
 				float start = target.color.a;

@@ -40,23 +40,8 @@ namespace QUADETRA.QUADETRAUtils
 	/// <summary>
 	/// A plain object made on first use, shared by the SDK's threads in the real SDK.
 	/// </summary>
-	public class SyncObject<T> where T : class, new()
+	public class SyncObject<T> : Singleton<T> where T : class, new()
 	{
-		private static T instance;
-
-		static SyncObject()
-		{
-			Engine.Resetting += () => instance = null;
-		}
-
-		public static T Instance {
-			get {
-				if (instance == null) {
-					instance = new T();
-				}
-				return instance;
-			}
-		}
 	}
 
 	/// <summary>
