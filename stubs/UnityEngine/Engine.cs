@@ -37,7 +37,8 @@ namespace UnityEngine
 		/// <summary>A fresh engine: every object destroyed, no scenes, time, input and records cleared, saves in saveFolder.</summary>
 		public static void Reset(string saveFolder, int screenWidth = 1080, int screenHeight = 1920)
 		{
-			foreach (GameObject go in objects.ToArray())
+			// Newest first, so that scene objects go while the kept ones they look up still stand.
+			foreach (GameObject go in objects.ToArray().Reverse())
 				if (go.transform.parent == null) DestroyNow(go);
 			objects.Clear();
 			pendingDestroy.Clear();
@@ -166,7 +167,7 @@ namespace UnityEngine
 				Debug.LogError("Scene '" + name + "' couldn't be loaded: it is not registered");
 				return;
 			}
-			foreach (GameObject go in objects.ToArray())
+			foreach (GameObject go in objects.ToArray().Reverse())
 				if (go.transform.parent == null && !go.kept && !go.destroyed) DestroyNow(go);
 			ActiveScene = name;
 			Debug.Log("Scene loaded: " + name);
