@@ -40,25 +40,37 @@ public abstract class GameTest : IDisposable
 		return go == null ? null : go.GetComponent<T>();
 	}
 
-	/// <summary>Keeps the pointer held where neither ball meets a bar near the balls' height, for at most the
-	/// given frames, until the score reaches the target or the run is over.</summary>
-	protected static void Steer(int frames, int targetScore = int.MaxValue)
+	/// <summary>Keeps the pointer held where the bars near the balls' height hit the left and right ball as wanted,
+	/// else where they miss both, for at most the given frames or until done.</summary>
+	protected static void Drive(Func<bool, bool, bool> wanted, Func<bool> done, int frames = 3000)
 	{
 		float distance = 270;
 		Engine.PointerDown(540 + distance, 500);
-		for (int f = 0; f < frames; f++) {
-			LineMovementScript release = Find<LineMovementScript>("ReleaseManager");
-			if (release == null || release.isGameOver || Score() >= targetScore) break;
+		for (int f = 0; f < frames && !done(); f++) {
 			Bounds[] near = GameObject.FindGameObjectsWithTag("Line").Select(g => g.GetComponent<Renderer>().bounds)
 				.Where(b => b.min.y < 250 && b.max.y > -70).ToArray();
-			float[] safe = Enumerable.Range(5, 45).Select(i => i * 10f)
-				.Where(c => near.All(b => !(b.max.x > c - 60 && b.min.x < c + 60) && !(b.max.x > -c - 60 && b.min.x < -c + 60))).ToArray();
-			if (safe.Length > 0) distance = safe.OrderBy(c => Math.Abs(c - distance)).First();
+			Func<float, float, bool> hit = (x, margin) => near.Any(b => b.max.x > x - margin && b.min.x < x + margin);
+			float[] spots = Enumerable.Range(5, 45).Select(i => i * 10f).ToArray();
+			float[] fit = spots.Where(c => wanted(hit(-c, 40), hit(c, 40))).ToArray();
+			if (fit.Length == 0) fit = spots.Where(c => !hit(-c, 60) && !hit(c, 60)).ToArray();
+			if (fit.Length > 0) distance = fit.OrderBy(c => Math.Abs(c - distance)).First();
 			Engine.PointerMove(540 + distance, 500);
 			Engine.Step();
 		}
 		Engine.PointerUp(540 + distance, 500);
 		Engine.Step();
+	}
+
+	/// <summary>Keeps the balls clear of the bars until the score reaches the target or the run is over.</summary>
+	protected static void Steer(int frames, int targetScore = int.MaxValue)
+	{
+		Drive((left, right) => false, () => Over() || Score() >= targetScore, frames);
+	}
+
+	protected static bool Over()
+	{
+		LineMovementScript release = Find<LineMovementScript>("ReleaseManager");
+		return release == null || release.isGameOver;
 	}
 
 	protected static int Score()

@@ -19,27 +19,6 @@ public abstract class PlayTest : GameTest
 	protected static void Save(string key, int value) { P.SetInt(key, value); P.Flush(); }
 	protected static int Loads(string scene) { return Debug.Lines.Count(l => l.Contains("Scene loaded: " + scene)); }
 	protected static int Alive() { GameObject b = GameObject.FindGameObjectWithTag("MyBall"); return b == null ? 0 : b.GetComponentsInChildren<Collider2D>().Length; }
-	protected static bool Over() { LineMovementScript r = Find<LineMovementScript>("ReleaseManager"); return r == null || r.isGameOver; }
-
-	// Holds the pointer where the bars near the balls hit (left, right) as wanted, else where they miss, until done.
-	protected static void Drive(Func<bool, bool, bool> wanted, Func<bool> done, int frames = 3000)
-	{
-		float d = 270;
-		Engine.PointerDown(540 + d, 500);
-		for (int f = 0; f < frames && !done(); f++) {
-			Bounds[] near = GameObject.FindGameObjectsWithTag("Line").Select(g => g.GetComponent<Renderer>().bounds).Where(b => b.min.y < 250 && b.max.y > -70).ToArray();
-			Func<float, float, bool> hit = (x, m) => near.Any(b => b.max.x > x - m && b.min.x < x + m);
-			var spots = Enumerable.Range(5, 45).Select(i => i * 10f);
-			float[] fit = spots.Where(c => wanted(hit(-c, 40), hit(c, 40))).ToArray();
-			if (fit.Length == 0) fit = spots.Where(c => !hit(-c, 60) && !hit(c, 60)).ToArray();
-			if (fit.Length > 0) d = fit.OrderBy(c => Math.Abs(c - d)).First();
-			Engine.PointerMove(540 + d, 500);
-			Engine.Step();
-		}
-		Engine.PointerUp(540 + d, 500);
-		Engine.Step();
-	}
-
 	protected static void Crash() { Drive((l, r) => l || r, Over); }
 	protected static void SteerUntil(Func<bool> done, int frames = 3000) { Drive((l, r) => false, done, frames); }
 	protected static void RunTo(int score) { Pick(); Steer(3000, score); Crash(); }
