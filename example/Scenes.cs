@@ -364,15 +364,6 @@ public static class Scenes
 		buyDiamonds.releaseManager = lines;
 		lines.buyDiamondsPopupScript = buyDiamonds;
 
-		// The tutorial hint fades in and out by its animator.
-		GameObject tutorial = Make("Tutorial", null, "Untagged", true);
-		Image hint = tutorial.AddComponent<Image>();
-		hint.color = new Color(1, 1, 1, 0);
-		Animator fade = tutorial.AddComponent<Animator>();
-		fade.OnTrigger("FadeIn", () => hint.color = Color.white, 0.3f);
-		fade.OnTrigger("FadeOut", () => hint.color = new Color(1, 1, 1, 0), 0.3f);
-		tutorial.AddComponent<TutScript>();
-
 		GameObject tester = Make("TesterButton", null, "Untagged", true);
 		Click(tester, tester.AddComponent<Tester>().GoToGameOver);
 	}
