@@ -65,7 +65,7 @@ public static class Host
 				return Run("release " + a[3] + " " + a[4]);
 			case "back":
 				Engine.PressKey(KeyCode.Escape);
-				Engine.Step();
+				Engine.RunFrames(2);
 				return "";
 			case "click":
 				return Click(a[1]);
