@@ -5,23 +5,12 @@
 using System;
 using UnityEngine;
 using QUADETRA.POAIAP;
+using QUADETRA.QUADETRAUtils;
 
 public class PromotionAreaManager
 {
-	private static PromotionAreaManager instance;
-
-	static PromotionAreaManager()
-	{
-		Engine.Resetting += () => instance = null;
-	}
-
 	public static PromotionAreaManager Instance {
-		get {
-			if (instance == null) {
-				instance = new PromotionAreaManager();
-			}
-			return instance;
-		}
+		get { return Singleton<PromotionAreaManager>.Instance; }
 	}
 
 	public bool IsShowing { get; private set; }

@@ -27,12 +27,6 @@ namespace UnityEngine
 			Vector3 c = transform.position;
 			return new Vector3(c.x + (p.x - Screen.width / 2f) * UnitsPerPixel, c.y + (p.y - Screen.height / 2f) * UnitsPerPixel, c.z + p.z);
 		}
-
-		public Vector3 WorldToScreenPoint(Vector3 p)
-		{
-			Vector3 c = transform.position;
-			return new Vector3((p.x - c.x) / UnitsPerPixel + Screen.width / 2f, (p.y - c.y) / UnitsPerPixel + Screen.height / 2f, p.z - c.z);
-		}
 	}
 
 	public class Sprite : Object
@@ -72,7 +66,6 @@ namespace UnityEngine
 	public abstract class Collider2D : Behaviour
 	{
 		public Vector2 offset;
-		public bool isTrigger = true;
 
 		protected Vector3 Center
 		{
@@ -176,13 +169,12 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1f;
-		public bool loop, mute, playOnAwake;
+		public bool loop;
 		[NonSerialized] public bool isPlaying;
 
 		public void Play() { isPlaying = true; }
 		public void PlayDelayed(float delay) { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
-		public void Pause() { isPlaying = false; }
 	}
 
 	public class AudioListener : Behaviour
@@ -274,9 +266,7 @@ namespace UnityEngine
 		public void SetBool(int id, bool value) { parameters[NameOf(id)] = value; }
 		public void SetBool(string name, bool value) { parameters[name] = value; }
 		public void SetInteger(string name, int value) { parameters[name] = value; }
-		public void SetFloat(string name, float value) { parameters[name] = value; }
 
-		public bool GetBool(string name) { object v; return parameters.TryGetValue(name, out v) && (bool)v; }
 		public int GetInteger(string name) { object v; return parameters.TryGetValue(name, out v) ? (int)v : 0; }
 
 		void OnDisable()

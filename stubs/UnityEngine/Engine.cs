@@ -355,8 +355,6 @@ namespace UnityEngine
 			return c;
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner) { coroutines.RemoveAll(c => c.owner == owner); }
-
 		static void RunCoroutines()
 		{
 			foreach (Coroutine c in coroutines.ToArray()) {
@@ -364,11 +362,6 @@ namespace UnityEngine
 				if (c.owner.destroyed || !c.owner.gameObject.activeInHierarchy) { coroutines.Remove(c); continue; }
 				object current = c.routine.Current;
 				if (current is AsyncOperation && !((AsyncOperation)current).isDone) continue;
-				if (current is WaitForSeconds) {
-					WaitForSeconds w = (WaitForSeconds)current;
-					w.seconds -= Time.deltaTime;
-					if (w.seconds > 0) continue;
-				}
 				Advance(c);
 			}
 		}
@@ -415,7 +408,6 @@ namespace UnityEngine
 			map[source] = copy;
 			map[source.transform] = copy.transform;
 			copy.tag = source.tag;
-			copy.layer = source.layer;
 			copy.activeSelfValue = source.activeSelfValue;
 			Transform from = source.transform, to = copy.transform;
 			to.localPosition = from.localPosition;
@@ -492,7 +484,6 @@ namespace UnityEngine
 		public static float unscaledDeltaTime { get; private set; }
 		public static float time { get; private set; }
 		public static float unscaledTime { get; private set; }
-		public static float realtimeSinceStartup { get { return unscaledTime; } }
 		public static int frameCount { get; private set; }
 		public static float timeScale = 1f;
 
@@ -526,7 +517,6 @@ namespace UnityEngine
 		static bool held, down, up;
 
 		public static Vector3 mousePosition { get; private set; }
-		public static int touchCount { get { return held ? 1 : 0; } }
 
 		public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
@@ -611,7 +601,6 @@ namespace UnityEngine
 		public static void Log(object message) { Write(message == null ? "Null" : message.ToString()); }
 		public static void LogWarning(object message) { Write("Warning: " + message); }
 		public static void LogError(object message) { Write("Error: " + message); }
-		public static void LogException(Exception e) { Write("Error: " + e); }
 	}
 
 	/// <summary>Saved in a file under Application.persistentDataPath.</summary>
@@ -633,8 +622,6 @@ namespace UnityEngine
 		static void Put(string key, string value) { values[key] = value; Save(); }
 
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
-		public static void DeleteKey(string key) { values.Remove(key); Save(); }
-		public static void DeleteAll() { values.Clear(); Save(); }
 
 		public static int GetInt(string key) { return GetInt(key, 0); }
 
@@ -646,15 +633,6 @@ namespace UnityEngine
 		}
 
 		public static void SetInt(string key, int value) { Put(key, value.ToString()); }
-
-		public static float GetFloat(string key, float defaultValue = 0f)
-		{
-			string v;
-			float f;
-			return values.TryGetValue(key, out v) && float.TryParse(v, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out f) ? f : defaultValue;
-		}
-
-		public static void SetFloat(string key, float value) { Put(key, value.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
 
 		public static string GetString(string key, string defaultValue = "")
 		{

@@ -9,7 +9,6 @@ namespace UnityEngine
 
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
 
-		public static Vector2 zero { get { return new Vector2(0, 0); } }
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
 
 		public static Vector2 Lerp(Vector2 a, Vector2 b, float t)
@@ -78,8 +77,6 @@ namespace UnityEngine
 			return qy * qx * qz;
 		}
 
-		public static Quaternion Euler(float x, float y, float z) { return Euler(new Vector3(x, y, z)); }
-
 		static Quaternion Axis(float degrees, float ax, float ay, float az)
 		{
 			double half = degrees * Math.PI / 360.0;
@@ -117,7 +114,6 @@ namespace UnityEngine
 
 		public static Color white { get { return new Color(1, 1, 1, 1); } }
 		public static Color black { get { return new Color(0, 0, 0, 1); } }
-		public static Color clear { get { return new Color(0, 0, 0, 0); } }
 
 		public static Color Lerp(Color a, Color b, float t)
 		{
@@ -167,20 +163,13 @@ namespace UnityEngine
 		public const float PI = (float)Math.PI;
 
 		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
-		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
-		public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static float Min(float a, float b) { return Math.Min(a, b); }
 		public static float Max(float a, float b) { return Math.Max(a, b); }
-		public static float Sin(float f) { return (float)Math.Sin(f); }
 		public static float Clamp(float v, float min, float max) { return v < min ? min : (v > max ? max : v); }
 		public static int Clamp(int v, int min, int max) { return v < min ? min : (v > max ? max : v); }
 		public static float Clamp01(float v) { return Clamp(v, 0f, 1f); }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
-		public static float MoveTowards(float current, float target, float maxDelta)
-		{
-			return Math.Abs(target - current) <= maxDelta ? target : current + Math.Sign(target - current) * maxDelta;
-		}
 	}
 
 	/// <summary>A seeded generator: Engine.Reset seeds it afresh, InitState sets the seed.</summary>
@@ -196,6 +185,5 @@ namespace UnityEngine
 		/// <summary>The max is inclusive.</summary>
 		public static float Range(float min, float max) { return min + (float)generator.NextDouble() * (max - min); }
 
-		public static float value { get { return (float)generator.NextDouble(); } }
 	}
 }

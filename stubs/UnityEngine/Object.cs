@@ -44,17 +44,6 @@ namespace UnityEngine
 			return Engine.Clone(original, position, rotation);
 		}
 
-		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original, null, null); }
-
-		public static T FindObjectOfType<T>() where T : Object
-		{
-			foreach (GameObject go in Engine.LiveObjects())
-				if (go.activeInHierarchy) {
-					T c = go.GetComponent<T>();
-					if (c != null) return c;
-				}
-			return null;
-		}
 	}
 
 	public sealed class GameObject : Object
@@ -64,7 +53,6 @@ namespace UnityEngine
 		[NonSerialized] Transform transformValue;
 
 		public string tag = "Untagged";
-		public int layer;
 
 		public GameObject() : this("New Game Object") { }
 
@@ -95,8 +83,6 @@ namespace UnityEngine
 			get { GameObject root = transformValue.root.gameObject; return !destroyed && !root.isAsset && !root.deferred; }
 		}
 
-		public bool CompareTag(string t) { return tag == t; }
-
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
 		public Component AddComponent(Type type)
@@ -112,13 +98,6 @@ namespace UnityEngine
 		{
 			foreach (Component c in components)
 				if (c is T && !c.destroyed) return c as T;
-			return null;
-		}
-
-		public Component GetComponent(Type type)
-		{
-			foreach (Component c in components)
-				if (type.IsInstanceOfType(c) && !c.destroyed) return c;
 			return null;
 		}
 
@@ -176,12 +155,6 @@ namespace UnityEngine
 			else if (was && !now) Engine.Deactivate(this);
 		}
 
-		public void SendMessage(string methodName, object value = null)
-		{
-			foreach (Component c in components.ToArray())
-				if (c is MonoBehaviour) Engine.Send(c, methodName, value == null ? new object[0] : new[] { value });
-		}
-
 		public static GameObject FindGameObjectWithTag(string tag)
 		{
 			foreach (GameObject go in Engine.LiveObjects())
@@ -196,8 +169,6 @@ namespace UnityEngine
 				if (go.tag == tag && go.activeInHierarchy) found.Add(go);
 			return found.ToArray();
 		}
-
-		public static GameObject Find(string name) { return Engine.FindActive(name); }
 	}
 
 	public class Component : Object
@@ -210,15 +181,12 @@ namespace UnityEngine
 		public string tag { get { return gameObjectValue.tag; } set { gameObjectValue.tag = value; } }
 
 		public T GetComponent<T>() where T : class { return gameObjectValue.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return gameObjectValue.GetComponent(type); }
 		public T[] GetComponents<T>() where T : class { return gameObjectValue.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() where T : class { return gameObjectValue.GetComponentInChildren<T>(); }
 		public T GetComponentInChildren<T>(bool includeInactive) where T : class { return gameObjectValue.GetComponentInChildren<T>(includeInactive); }
 		public T[] GetComponentsInChildren<T>() where T : class { return gameObjectValue.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : class { return gameObjectValue.GetComponentsInChildren<T>(includeInactive); }
 		public T GetComponentInParent<T>() where T : class { return gameObjectValue.GetComponentInParent<T>(); }
-		public bool CompareTag(string t) { return gameObjectValue.tag == t; }
-		public void SendMessage(string methodName, object value = null) { gameObjectValue.SendMessage(methodName, value); }
 	}
 
 	public class Behaviour : Component
@@ -249,12 +217,6 @@ namespace UnityEngine
 
 	public class YieldInstruction { }
 
-	public sealed class WaitForSeconds : YieldInstruction
-	{
-		internal float seconds;
-		public WaitForSeconds(float seconds) { this.seconds = seconds; }
-	}
-
 	public class MonoBehaviour : Behaviour
 	{
 		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
@@ -263,13 +225,11 @@ namespace UnityEngine
 		public void CancelInvoke(string methodName) { Engine.CancelInvokes(this, methodName); }
 		public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
-		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public enum Space { World, Self }
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		[NonSerialized] internal Transform parentValue;
 		[NonSerialized] internal List<Transform> children = new List<Transform>();
@@ -281,7 +241,6 @@ namespace UnityEngine
 		public Transform root { get { Transform t = this; while (t.parentValue != null) t = t.parentValue; return t; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
-		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
 		public Vector3 lossyScale
 		{

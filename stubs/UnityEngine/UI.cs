@@ -13,8 +13,6 @@ namespace UnityEngine.Events
 		public List<UnityAction> listeners = new List<UnityAction>();
 
 		public void AddListener(UnityAction call) { listeners.Add(call); }
-		public void RemoveListener(UnityAction call) { listeners.Remove(call); }
-		public void RemoveAllListeners() { listeners.Clear(); }
 
 		public void Invoke()
 		{
@@ -36,7 +34,6 @@ namespace UnityEngine
 	public class CanvasGroup : Behaviour
 	{
 		public float alpha = 1f;
-		public bool interactable = true, blocksRaycasts = true;
 	}
 }
 
@@ -46,7 +43,6 @@ namespace UnityEngine.UI
 	{
 		internal List<UIVertex> stream = new List<UIVertex>();
 
-		public int currentVertCount { get { return stream.Count; } }
 		public void Clear() { stream.Clear(); }
 
 		public void GetUIVertexStream(List<UIVertex> output)
@@ -70,7 +66,6 @@ namespace UnityEngine.UI
 	{
 		[SerializeField] Color m_Color = Color.white;
 		[NonSerialized] List<UIVertex> mesh;
-		public bool raycastTarget = true;
 
 		public virtual Color color { get { return m_Color; } set { m_Color = value; } }
 
