@@ -838,6 +838,7 @@ public class BallSelectionScript : MonoBehaviour
 				balls += 1;
 				ExtendedPlayerPrefs.SetInt ("BringMeTheBarizon", balls);
 				ExtendedPlayerPrefs.SetInt ("SkrillexRules", diamonds);
+				ExtendedPlayerPrefs.Flush ();
 				dBar.UpdateDiamondAmount ();
 				// This does not refresh ballsOpen. BallUnlockNow must run afterwards for the new
 				// lock state to show.
@@ -1068,9 +1069,9 @@ public class BallSelectionScript : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Purchases need a connection; when offline only a dialog is shown and the "please wait"
-	/// overlay set by NewBallUnlocked stays up. The same pattern applies to the four Buy methods
-	/// below.
+	/// Purchases need a connection; when offline a dialog is shown, and closing it hides the
+	/// "please wait" overlay set by NewBallUnlocked as a failed purchase does. The same pattern
+	/// applies to the four Buy methods below.
 	/// </summary>
 	void BuyRemoveAds()
 	{
@@ -1084,7 +1085,7 @@ public class BallSelectionScript : MonoBehaviour
 				}
 			});
 		} else {
-			Cockpit.ShowNoConnectivityDialog(null);
+			Cockpit.ShowNoConnectivityDialog(PurchaceFailed);
 		}
 	}
 
@@ -1100,7 +1101,7 @@ public class BallSelectionScript : MonoBehaviour
 				}
 			});
 		} else {
-			Cockpit.ShowNoConnectivityDialog(null);
+			Cockpit.ShowNoConnectivityDialog(PurchaceFailed);
 		}
 	}
 
@@ -1116,7 +1117,7 @@ public class BallSelectionScript : MonoBehaviour
 				}
 			});
 		} else {
-			Cockpit.ShowNoConnectivityDialog(null);
+			Cockpit.ShowNoConnectivityDialog(PurchaceFailed);
 		}
 	}
 
@@ -1132,7 +1133,7 @@ public class BallSelectionScript : MonoBehaviour
 				}
 			});
 		} else {
-			Cockpit.ShowNoConnectivityDialog(null);
+			Cockpit.ShowNoConnectivityDialog(PurchaceFailed);
 		}
 	}
 
@@ -1148,7 +1149,7 @@ public class BallSelectionScript : MonoBehaviour
 				}
 			});
 		} else {
-			Cockpit.ShowNoConnectivityDialog(null);
+			Cockpit.ShowNoConnectivityDialog(PurchaceFailed);
 		}
 	}
 }

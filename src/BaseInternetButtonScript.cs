@@ -1,18 +1,13 @@
 using UnityEngine;
-using QUADETRA.QUADETRACockpit;
 
 /// <summary>
-/// A button whose action needs the internet: offline, the no-connectivity dialog shows instead.
+/// A button whose action needs the internet; each action checks the connectivity itself.
 /// </summary>
 public class BaseInternetButtonScript : MonoBehaviour
 {
 	public virtual void ButtonClicked ()
 	{
-		if (QUADETRA.QUADETRAUtils.Utils.IsOnline) {
-			ButtonClickAction ();
-		} else {
-			Cockpit.ShowNoConnectivityDialog (null);
-		}
+		ButtonClickAction ();
 	}
 
 	protected virtual void ButtonClickAction ()

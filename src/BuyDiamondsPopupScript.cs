@@ -47,7 +47,7 @@ public class BuyDiamondsPopupScript : MonoBehaviour {
                 }
             });
         } else {
-            Cockpit.ShowNoConnectivityDialog(null);
+            Cockpit.ShowNoConnectivityDialog(releaseManager.EndScene);
         }
     }
 

@@ -7,8 +7,9 @@ public class CustomMoreGamesButton : BaseInternetButtonScript
     public string Android_Link;
     public string iOS_Link;
 
-    protected override void ButtonClickAction()
+    public override void ButtonClicked()
     {
+        base.ButtonClicked();
         DoMoreGames();
     }
 

@@ -23,8 +23,9 @@ public class FixedMoreGamesButton : BaseInternetButtonScript
         _fixedMGImage.sprite = AndroidMGBanner;
     }
 
-    protected override void ButtonClickAction()
+    public override void ButtonClicked()
     {
+        base.ButtonClicked();
         DoMoreGames();
     }
 

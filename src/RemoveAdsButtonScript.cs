@@ -10,6 +10,10 @@ public class RemoveAdsButtonScript : BaseInternetButtonScript
 	protected override void ButtonClickAction ()
 	{
 		Cockpit.WillLeaveForActions ();
+		if (!QUADETRA.QUADETRAUtils.Utils.IsOnline) {
+			Cockpit.ShowNoConnectivityDialog (null);
+			return;
+		}
 		if (OnRemoveAdsButtonClicked != null) {
 			OnRemoveAdsButtonClicked ();
 		}

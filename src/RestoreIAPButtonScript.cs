@@ -1,4 +1,5 @@
 using System;
+using QUADETRA.QUADETRACockpit;
 using UnityEngine;
 
 public class RestoreIAPButtonScript : BaseInternetButtonScript
@@ -7,6 +8,10 @@ public class RestoreIAPButtonScript : BaseInternetButtonScript
 
 	protected override void ButtonClickAction ()
 	{
+		if (!QUADETRA.QUADETRAUtils.Utils.IsOnline) {
+			Cockpit.ShowNoConnectivityDialog (null);
+			return;
+		}
 		QUADETRA.POAIAP.IAP.RestoreIAP (productId => {
 			if (OnProductRestored != null) {
 				OnProductRestored (productId);

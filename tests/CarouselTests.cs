@@ -29,14 +29,16 @@ public class CarouselTests : PlayTest
 		Assert.Equal("RANDOM", Name());
 	}
 
-	// Job 8: enough diamonds unlock the next regular ball, which can then be played.
+	// Job 8: enough diamonds unlock the next regular ball, which stays unlocked on the next start and can be played.
 	[Fact]
 	public void DiamondsUnlockTheNextBall()
 	{
 		Save("SkrillexRules", 150);
 		Carousel();
 		Run("drag 540 960 240 960 20", "wait 20", "tap 540 960", "wait 1s");
-		Assert.Equal((50, 2, "2/10"), (Saved("SkrillexRules"), Saved("BringMeTheBarizon"), Shown("SwipeBallLabel")));
+		Launch();
+		Carousel(1);
+		Assert.Equal((50, 2, "2/10", "RUBY"), (Saved("SkrillexRules"), Saved("BringMeTheBarizon"), Shown("SwipeBallLabel"), Shown("BallNameBigLabel")));
 		Run("tap 540 960");
 		Assert.Equal((2, 1), (Alive(), UnityEngine.PlayerPrefs.GetInt("LastUsedBallIndex")));
 	}

@@ -65,14 +65,16 @@ public class MenuTests : GameTest
 		Assert.False(Shown("Settings"));
 	}
 
-	// Job 4: the remove-ads ball and the game-over dialog button unpaid, the settings button paid.
+	// Job 4: the remove-ads ball (tried twice) and the game-over dialog button unpaid, the settings button paid.
 	[Fact]
 	public void RemoveAdsUnpaidThenPaid()
 	{
-		Run("wait 2s", "click PlayButton", "wait 2s", "drag 300 960 780 960", "wait 1s", "tap 540 960");
+		Run("wait 2s", "click PlayButton", "wait 2s", "drag 300 960 780 960", "wait 1s", "tap 540 960", "wait 10");
 		Assert.True(Logged("purchase RemoveAds") && !Shown("PleaseWait"));
-		Run("click TesterButton", "wait 10", "click RemoveAdsDialogButton");
+		Run("tap 540 960", "wait 10");
 		Assert.Equal(2, Count("purchase RemoveAds"));
+		Run("click TesterButton", "wait 10", "click RemoveAdsDialogButton", "wait 10");
+		Assert.Equal(3, Count("purchase RemoveAds"));
 		Assert.True(!Cockpit.AdsFree && Shown("RemoveAdsDialogButton") && !Shown("PleaseWait"));
 		Run("click HomeButton", "wait 1s", "click SettingsButton");
 		IAP.TestPurchaseResult = true;
@@ -81,7 +83,7 @@ public class MenuTests : GameTest
 		Assert.Equal(1, Menu().GetTriggerCount("AdsRemoved"));
 	}
 
-	// Job 5: restore on menu start, by the menu's and the game over's restore button: entitlements set, packs credited and consumed.
+	// Job 5: restore on menu start, by the menu's and the game over's restore button: entitlements set, a pack credited and consumed once.
 	[Fact]
 	public void RestoreSetsEntitlementsAndConsumesPacks()
 	{
@@ -92,8 +94,8 @@ public class MenuTests : GameTest
 		Run("click SettingsButton", "click RestoreButton", "click SettingsCloseButton");
 		ToGameOver();
 		Run("click GOSettingsButton", "click RestoreButton");
-		Assert.Equal(3000, ExtendedPlayerPrefs.GetInt("SkrillexRules", 0));
-		Assert.Equal(3, Count("GoogleIAB: consumed sbdx_diamonds1000"));
+		Assert.Equal(1000, ExtendedPlayerPrefs.GetInt("SkrillexRules", 0));
+		Assert.Equal(1, Count("GoogleIAB: consumed sbdx_diamonds1000"));
 	}
 
 	// Job 6: the shop opens from the diamond bar; an unpaid pack credits nothing; a rewarded video gives 50.
@@ -102,7 +104,7 @@ public class MenuTests : GameTest
 	{
 		Run("wait 2s", "click ShopButton");
 		Assert.True(Shown("Shop"));
-		Run("click Buy1000Button");
+		Run("click Buy1000Button", "wait");
 		Assert.True(Logged("purchase Diamonds1000") && !Shown("PleaseWait"));
 		Assert.Contains("DiamondLabel: 0", Run("show"));
 		Assert.Contains("DiamondLabel: 50", Run("click FreeDiamondsButton", "show"));
@@ -123,15 +125,15 @@ public class MenuTests : GameTest
 		Assert.True(Application.QuitCalled);
 	}
 
-	// Job 16: featured game and more-games open their store pages; offline nothing opens.
+	// Job 16: featured game and more-games open their store pages; offline the featured game opens nothing.
 	[Fact]
-	public void MoreGamesOpenStorePagesOnlyOnline()
+	public void MoreGamesOpenStorePages()
 	{
 		Run("wait 2s", "click FeaturedGameButton", "click MoreGamesButton");
 		Assert.Equal(new[] { "https://play.google.com/store/apps/details?id=com.example.featured1",
 			"https://play.google.com/store/apps/dev?id=0000000000000000000" }, Application.OpenedURLs);
 		Run("offline", "click FeaturedGameButton", "click MoreGamesButton");
-		Assert.Equal(2, Application.OpenedURLs.Count);
+		Assert.Equal(3, Application.OpenedURLs.Count);
 	}
 
 	// Job 17: the game over's share button sends the invite text and link.
@@ -231,7 +233,8 @@ public class MenuTests : GameTest
 		Assert.Equal(4, ExtendedPlayerPrefs.GetInt("MyActiveShop", 0));
 	}
 
-	// Rule: offline, packs, remove ads (button, ball, dialog) and restore show the no-connectivity dialog and buy nothing.
+	// Rule: offline, packs, remove ads (button, ball, dialog) and restore show the no-connectivity dialog and buy nothing;
+	// the ball can be tried again once the dialog is closed.
 	[Fact]
 	public void PurchasesOfflineBuyNothing()
 	{
@@ -240,9 +243,11 @@ public class MenuTests : GameTest
 		IAP.TestRestoredProducts = new List<string> { "sbdx_diamonds1000" };
 		Run("click ShopButton", "click Buy1000Button", "answer 0", "click ShopCloseButton");
 		Run("click SettingsButton", "click RemoveAdsButton", "answer 0", "click RestoreButton", "answer 0", "click SettingsCloseButton");
-		Run("click PlayButton", "wait 2s", "drag 300 960 780 960", "wait 1s", "tap 540 960", "answer 0", "click TesterButton", "wait 10");
-		Assert.False(Shown("RemoveAdsDialogButton"));
-		Assert.Equal(4, Count("Dialog: No Internet Connection"));
+		Assert.False(Shown("PleaseWait"));
+		Run("click PlayButton", "wait 2s", "drag 300 960 780 960", "wait 1s", "tap 540 960", "answer 0");
+		Assert.False(Shown("PleaseWait"));
+		Run("tap 540 960", "answer 0", "online", "click TesterButton", "wait 10", "offline", "click RemoveAdsDialogButton", "answer 0");
+		Assert.Equal(6, Count("Dialog: No Internet Connection"));
 		Assert.False(Logged("IAP: purchase") || Logged("IAP: restore: sbdx"));
 		Assert.True(!Cockpit.AdsFree && ExtendedPlayerPrefs.GetInt("SkrillexRules", 0) == 0);
 	}

@@ -95,6 +95,19 @@ public class PlayTests : PlayTest
 		Assert.Contains("ScoreFloater(Clone): +2", Run("show"));
 	}
 
+	// Rule: a diamond that both balls touch at once counts once.
+	[Fact]
+	public void DiamondTouchedByBothBallsCountsOnce()
+	{
+		Pick();
+		GameObject diamond = SBDXPools.Instance.GetObject(SBDXPoolIdentifiers.Diamond);
+		diamond.transform.position = new Vector3(0, 150, 0);
+		diamond.GetComponent<CollectibleDiamondScript>().SetMoveDownSpeed(300);
+		Engine.PointerDown(540, 500);
+		for (int f = 0; f < 60 && diamond.activeSelf; f++) Engine.Step();
+		Assert.Equal((1, 2), (Saved("SkrillexRules"), Alive()));
+	}
+
 	// Job 12: after one ball pops, a ball collectible comes and picking it restores the popped ball.
 	[Fact]
 	public void BallCollectibleRestoresThePoppedBall()
@@ -154,6 +167,16 @@ public class PlayTests : PlayTest
 		RunTo(25);
 		Run("wait 1s", "click SkipAreaTop", "wait 1.5s");
 		Assert.Equal("GameOverScene", Engine.ActiveScene);
+	}
+
+	// Rule: offline, the pack offered for a continue buys nothing, and closing the no-connectivity dialog ends the run.
+	[Fact]
+	public void OfflinePackEndsTheRun()
+	{
+		RunTo(25);
+		Run("wait 1s", "offline", "click ContinueButton", "answer 1", "answer 0", "wait 1.5s");
+		Assert.Equal("GameOverScene", Engine.ActiveScene);
+		Assert.False(Logged("IAP: purchase"));
 	}
 
 	// Job 13: the Revenant ball comes back by itself after its first fall; the second ends this short run.

@@ -1,5 +1,5 @@
 // Stand-in for the Prime31 plug-ins: Google Play billing (GoogleIAB) and Flurry analytics
-// (FlurryAnalytics). Each call is recorded as a log line.
+// (FlurryAnalytics). Each call is recorded as a log line; a consumed product is no longer owned.
 using UnityEngine;
 
 namespace Prime31
@@ -8,6 +8,7 @@ namespace Prime31
 	{
 		public static void consumeProduct(string sku)
 		{
+			QUADETRA.POAIAP.IAP.Consume(sku);
 			Debug.Log("GoogleIAB: consumed " + sku);
 		}
 	}

@@ -1,9 +1,12 @@
-// Stand-in for the vendor SDK's billing (QUADETRA.POAIAP): a purchase answers unpaid and a
-// restore reports nothing, unless a test's own call sets TestPurchaseResult or
-// TestRestoredProducts (both cleared on Engine.Reset). Each purchase and restore is logged.
+// Stand-in for the vendor SDK's billing (QUADETRA.POAIAP): a purchase answers unpaid, on a later
+// frame (after the store's own screen), and a restore reports nothing, unless a test's own call
+// sets TestPurchaseResult or TestRestoredProducts (both cleared on Engine.Reset). Each purchase
+// and restore is logged.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using QUADETRA.QUADETRAUtils;
 
 namespace QUADETRA.POAIAP
 {
@@ -11,7 +14,7 @@ namespace QUADETRA.POAIAP
 	{
 		/// <summary>What Purchase answers; set only by tests.</summary>
 		public static bool TestPurchaseResult;
-		/// <summary>The store product ids (see ProductId) that RestoreIAP reports; set only by tests.</summary>
+		/// <summary>The store product ids (see ProductId) owned, which RestoreIAP reports; set only by tests.</summary>
 		public static List<string> TestRestoredProducts = new List<string>();
 
 		static IAP()
@@ -40,11 +43,23 @@ namespace QUADETRA.POAIAP
 
 		public static void Purchase(IAPProductEnum product, Action<bool> callback)
 		{
+			SingletonGO<PurchaseScreen>.Instance.StartCoroutine(Answer(product, callback));
+		}
+
+		static IEnumerator Answer(IAPProductEnum product, Action<bool> callback)
+		{
+			yield return null;
 			bool paid = TestPurchaseResult;
 			Debug.Log("IAP: purchase " + product + " (" + ProductId(product) + "): " + (paid ? "paid" : "not paid"));
 			if (callback != null) {
 				callback(paid);
 			}
+		}
+
+		/// <summary>A consumed product is no longer owned, so no later restore reports it.</summary>
+		public static void Consume(string productId)
+		{
+			TestRestoredProducts.Remove(productId);
 		}
 
 		public static void RestoreIAP(Action<string> onProductRestored)
@@ -59,5 +74,10 @@ namespace QUADETRA.POAIAP
 				}
 			}
 		}
+	}
+
+	/// <summary>The store's purchase screen: it stays across scenes until it answers.</summary>
+	public class PurchaseScreen : MonoBehaviour
+	{
 	}
 }

@@ -145,6 +145,8 @@ namespace UnityEngine
 			for (int i = 0; i < all.Count; i++)
 				for (int j = i + 1; j < all.Count; j++) {
 					Collider2D a = all[i], b = all[j];
+					// A collider switched off by an earlier trigger of this step gets no more.
+					if (a.destroyed || b.destroyed || !a.isActiveAndEnabled || !b.isActiveAndEnabled) continue;
 					if (a.transform.root == b.transform.root || !a.IsTouching(b)) continue;
 					now.Add((a, b));
 					if (touching.Contains((a, b))) continue;
