@@ -13,14 +13,17 @@ public static class Host
 {
 	const string Help = "commands:\n" +
 		"  wait <n> | wait <x>s          run n frames, or x seconds (60 frames a second)\n" +
-		"  touch <x> <y> | release <x> <y>  press or lift the pointer (screen pixels, origin bottom-left)\n" +
+		"  touch <x> <y> | release <x> <y>  press or lift the pointer (screen pixels, origin bottom-left); touch again\n" +
+		"                                while held moves it: in a run the balls follow its x\n" +
 		"  drag <x1> <y1> <x2> <y2> [n]  press, move over n frames (default 20), lift\n" +
 		"  tap <x> <y>                   press and lift\n" +
 		"  back                          the back key (Escape)\n" +
 		"  click <ButtonName>            click the active button of that name\n" +
 		"  answer 0|1                    press a button of the open dialog\n" +
 		"  offline | online              the device's connectivity\n" +
-		"  show                          the scene, its texts and buttons, diamonds, best score, open dialog\n" +
+		"  show                          the scene, its texts and buttons, diamonds, best score, open dialog; in a run\n" +
+		"                                also the balls, bars, diamonds and collectibles (screen pixels), the music,\n" +
+		"                                the new-record banner and a progress message\n" +
 		"  quit";
 
 	public static void Start(string saveFolder)
@@ -113,10 +116,36 @@ public static class Host
 			Text text = go.GetComponent<Text>();
 			if (text != null && Visible(text)) lines.Add("  " + go.name + ": " + text.text.Replace("\n", " / "));
 		}
+		if (Engine.ActiveScene == "GamePlayScene") lines.AddRange(PlayField());
 		lines.Add("buttons: " + string.Join(", ", ActiveButtons().Where(b => b.enabled && b.interactable).Select(b => b.name)));
 		lines.Add("diamonds: " + ExtendedPlayerPrefs.GetInt("SkrillexRules", 0) + ", best score: " + ExtendedPlayerPrefs.GetInt("HighScore", 0));
 		if (DialogManager.Instance.IsOpen) lines.Add("dialog: " + DialogManager.Instance.Title + " - " + DialogManager.Instance.Message + " (answer 0|1)");
 		return string.Join("\n", lines);
+	}
+
+	/// <summary>What a player sees of a run, in the screen pixels that touch takes: one line a kind of object.</summary>
+	static IEnumerable<string> PlayField()
+	{
+		Vector3 origin = Camera.main.ScreenToWorldPoint(Vector3.zero);
+		Func<float, string> x = v => Math.Round(v - origin.x).ToString(), y = v => Math.Round(v - origin.y).ToString();
+		Func<Transform, string> at = t => x(t.position.x) + " " + y(t.position.y);
+		GameObject player = GameObject.FindGameObjectWithTag("MyBall");
+		if (player != null) {
+			Func<Transform, string> ball = t => t.gameObject.activeSelf ? at(t) : "popped";
+			yield return "  balls (x y): left " + ball(player.transform.GetChild(0)) + ", right " + ball(player.transform.GetChild(1));
+		}
+		IEnumerable<Bounds> bars = GameObject.FindGameObjectsWithTag("Line").Select(l => l.GetComponent<Renderer>().bounds)
+			.Where(b => b.max.y > origin.y && b.min.y < -origin.y && b.max.x > origin.x && b.min.x < -origin.x).OrderBy(b => b.center.y);
+		yield return "  bars (left x-right x y): " + string.Join(", ", bars.Select(b => x(b.min.x) + "-" + x(b.max.x) + " " + y(b.center.y)));
+		foreach (string kind in new[] { "CollectibleDiamond", "CollectibleBall" }) {
+			IEnumerable<Transform> items = GameObject.FindGameObjectsWithTag(kind).Select(d => d.transform).Where(t => t.position.y < -origin.y);
+			yield return "  " + (kind == "CollectibleBall" ? "ball collectibles" : "diamonds") + " (x y): " + string.Join(", ", items.Select(at));
+		}
+		MusicScript music = GameObject.FindGameObjectWithTag("MusicObject").GetComponent<MusicScript>();
+		yield return "  music: " + (music.infinityMusic.isPlaying ? "infinity" : music.regularMusic.isPlaying ? "regular" : "none");
+		if (GameObject.FindGameObjectWithTag("NewRecordSprite").GetComponent<SpriteRenderer>().color.a > 0) yield return "  NEW RECORD";
+		SpriteRenderer message = GameObject.FindGameObjectWithTag("ProgeressMessage").GetComponent<SpriteRenderer>();
+		if (message.color.a > 0) yield return "  message: " + message.sprite.name;
 	}
 
 	// Shown: active, enabled, not transparent, and in no transparent canvas group.

@@ -349,7 +349,12 @@ public static class Scenes
 		lines.line200 = line200;
 		lines.line300 = line300;
 
-		Make("NewRecord", null, "NewRecordSprite").AddComponent<Animator>().gameObject.AddComponent<SpriteRenderer>().sprite = Sprite.Create("NewRecord", 600, 200);
+		// The new-record banner's fade animations show and hide it.
+		SpriteRenderer record = Draw(Make("NewRecord", null, "NewRecordSprite"), "NewRecord", 600, 200);
+		record.color = new Color(1, 1, 1, 0);
+		Animator recordAnimator = record.gameObject.AddComponent<Animator>();
+		recordAnimator.OnTrigger("FadeIn", () => record.color = Color.white);
+		recordAnimator.OnTrigger("FadeOut", () => record.color = new Color(1, 1, 1, 0));
 		Draw(Make("ProgressMessage", null, "ProgeressMessage"), "Message", 600, 200).color = new Color(1, 1, 1, 0);
 
 		GameObject shop = Shop();
