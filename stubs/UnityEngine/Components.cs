@@ -146,15 +146,17 @@ namespace UnityEngine
 				for (int j = i + 1; j < all.Count; j++) {
 					Collider2D a = all[i], b = all[j];
 					// A collider switched off by an earlier trigger of this step gets no more.
-					if (a.destroyed || b.destroyed || !a.isActiveAndEnabled || !b.isActiveAndEnabled) continue;
+					if (!IsOn(a) || !IsOn(b)) continue;
 					if (a.transform.root == b.transform.root || !a.IsTouching(b)) continue;
 					now.Add((a, b));
 					if (touching.Contains((a, b))) continue;
 					Tell(a, b);
-					if (!a.destroyed && !b.destroyed && a.isActiveAndEnabled && b.isActiveAndEnabled) Tell(b, a);
+					if (IsOn(a) && IsOn(b)) Tell(b, a);
 				}
 			touching = now;
 		}
+
+		static bool IsOn(Collider2D c) { return !c.destroyed && c.isActiveAndEnabled; }
 
 		static void Tell(Collider2D self, Collider2D other)
 		{
