@@ -624,6 +624,7 @@ public class LineMovementScript : MonoBehaviour {
 	{
 		// The revive flag is cleared so the next run starts fresh rather than restoring.
 		gameData.hasRevived = false;
+		// Posting twice logs each milestone once: the first post stores the score, so the second finds no new best.
 		if (Utils.IsOnline)
 			gameData.PostHighScoreEvent(score);
 		gameData.PostHighScoreEvent (score);
