@@ -624,7 +624,7 @@ public class LineMovementScript : MonoBehaviour {
 	{
 		// The revive flag is cleared so the next run starts fresh rather than restoring.
 		gameData.hasRevived = false;
-		// Posting twice logs each milestone once: the first post stores the score, so the second finds no new best.
+		// Online, the second post finds the score already stored and logs nothing; offline, it alone logs the milestones.
 		if (Utils.IsOnline)
 			gameData.PostHighScoreEvent(score);
 		gameData.PostHighScoreEvent (score);
